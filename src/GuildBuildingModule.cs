@@ -1,11 +1,9 @@
 using System.Collections.Generic;
-using GalsaNia.Quatatia.Park.EntityModules;
 using GalsaNia.Core.Game.Entities;
 using GalsaNia.Core.Messages;
 using GalsaNia.Quatatia.Input.ContextMenu;
 using GalsaNia.Quatatia.Park;
 using GalsaNia.Quatatia.Park.Buildings;
-using GalsaNia.Quatatia.Input.Scripts;
 using GalsaNia.Core.Service;
 using GalsaNia.Quatatia.Modules.Guild.Scripts;
 

@@ -89,7 +89,7 @@ namespace GalsaNia.Quatatia.Modules.Guild
         #region Private methods
         private void OnGuildCreated(GuildCreatedMessage obj)
         {
-            _bus.Publish(new Windows.Navigate(this, typeof(GuildOverviewWindow), Windows.NavigateAction.Show, Windows.WindowMode.ShowOverlay));
+            _bus.Publish(new Navigate(this, typeof(GuildOverviewWindow), NavigateAction.Show, WindowMode.ShowOverlay));
         }
 
         private void OnGuildCreationFailed(GuildCreationFailedMessage obj)

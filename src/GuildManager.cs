@@ -11,7 +11,6 @@ using GalsaNia.Quatatia.Modules.Guild.ManagerHelper;
 using GalsaNia.Quatatia.Modules.Guild.Scripts;
 using GalsaNia.Quatatia.Modules.Notifications;
 using GalsaNia.Quatatia.Modules.Notifications.Messages;
-using GalsaNia.Quatatia.Modules.User;
 using GalsaNia.Quatatia.Payment;
 using GalsaNia.Quatatia.Services;
 using GalsaNia.Quatatia.Park.Simulation;

@@ -9,9 +9,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Modules.Guild.Ranking;
 using GalsaNia.Quatatia.Modules.Guild.ManagerHelper;
-using GalsaNia.Quatatia.Modules.Static;
 using GalsaNia.Quatatia.Modules.Mongo;
 
 namespace GalsaNia.Quatatia.Modules.Guild.Contests

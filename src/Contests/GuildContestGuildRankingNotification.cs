@@ -3,7 +3,6 @@ using GalsaNia.Quatatia.Services;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Modules.Guild.Ranking;
 
 namespace GalsaNia.Quatatia.Modules.Guild.Contests
 {

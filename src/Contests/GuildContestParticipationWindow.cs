@@ -1,11 +1,8 @@
 using System.Collections.Generic;
-using GalsaNia.Core.Extensions;
 using GalsaNia.Quatatia.Helper;
 using GalsaNia.Quatatia.Modules.Guild.Backend;
-using GalsaNia.Quatatia.Modules.Guild.Backend.VO;
 using GalsaNia.Quatatia.Modules.Guild.Messages;
 using GalsaNia.Quatatia.Modules.Guild.Scripts;
-using GalsaNia.Quatatia.Modules.Pools;
 using UnityEngine.UI;
 using UnityEngine;
 
@@ -45,9 +42,9 @@ namespace GalsaNia.Quatatia.Modules.Guild.Contests
         };
       }
 
-      // Permission depends on the member's role reaching at least GuildMaster in the role
+      // Permission depends on the member's role reaching at least Lead in the role
       // ordering; the current-contest reply can narrow it further.
-      _hasPermission = _guildManager.UserMember.Role >= GuildRole.GuildMaster;
+      _hasPermission = _guildManager.UserMember.Role >= GuildMemberRole.Lead;
       // Reset on every Init so an earlier result is never shown while waiting.
       _participationContests = new List<IGuildContest>();
       WaitingForServer.SetActive(true);

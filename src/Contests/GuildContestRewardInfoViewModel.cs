@@ -1,4 +1,3 @@
-using GalsaNia.Core.Extensions;
 using GalsaNia.Quatatia.Helper;
 using GalsaNia.Quatatia.Modules.Guild.Backend;
 using GalsaNia.Quatatia.Modules.Notifications;

@@ -1,5 +1,4 @@
 using System.Linq;
-using GalsaNia.Core.Extensions;
 using GalsaNia.Quatatia.Helper;
 using GalsaNia.Quatatia.Modules.Guild.Backend;
 using GalsaNia.Quatatia.Modules.Guild.ManagerHelper;

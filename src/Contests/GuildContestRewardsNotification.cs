@@ -1,5 +1,4 @@
 using System.Linq;
-using GalsaNia.Core.Extensions;
 using GalsaNia.Quatatia.Modules.Guild.ManagerHelper;
 using GalsaNia.Quatatia.Modules.Items.Products;
 using GalsaNia.Quatatia.Modules.Notifications;

@@ -1,5 +1,4 @@
 using GalsaNia.Quatatia.Helper;
-using GalsaNia.Quatatia.Modules.Commands;
 using GalsaNia.Quatatia.Modules.Guild.ManagerHelper;
 using GalsaNia.Quatatia.Modules.Guild.Messages;
 using UnityEngine;

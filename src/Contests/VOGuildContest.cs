@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GalsaNia.Core.Service;
 using GalsaNia.Quatatia.Helper;
-using GalsaNia.Quatatia.Modules.Commands;
 using GalsaNia.Quatatia.Modules.Guild.Donations;
 using GalsaNia.Quatatia.Modules.Guild.ManagerHelper;
 using GalsaNia.Quatatia.Modules.Guild.Messages;

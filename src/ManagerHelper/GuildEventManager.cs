@@ -1,7 +1,6 @@
 using GalsaNia.Quatatia.Helper;
 using GalsaNia.Quatatia.Modules.Events;
 using GalsaNia.Quatatia.Modules.Guild.Backend;
-using GalsaNia.Quatatia.Modules.Guild.Data;
 using GalsaNia.Quatatia.Modules.Guild.Events;
 
 namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper

@@ -9,7 +9,6 @@ using GalsaNia.Quatatia.Modules.Guild.Scripts;
 using GalsaNia.Quatatia.Modules.Log;
 using GalsaNia.Quatatia.Modules.Notifications.Messages;
 using GalsaNia.Quatatia.Modules.Windows.Messages;
-using GalsaNia.Quatatia.Navigation;
 using GalsaNia.Quatatia.Park;
 using GalsaNia.Quatatia.Services;
 using System.Collections;
@@ -179,7 +178,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
 
         public void OnGuildNewsReceived(GetGuildNewsResponse news)
         {
-            if(_guildManager.UserMember.Role >= GuildRole.Managing && (_lastUpdate == null || _lastUpdate < news.last_invite_update))
+            if(_guildManager.UserMember.Role >= GuildMemberRole.Officer && (_lastUpdate == null || _lastUpdate < news.last_invite_update))
             {
                 _lastUpdate = news.last_invite_update;
                 PlayerPrefs.SetString(PREFS_KEY_LAST_INVITE_UPDATE, _lastUpdate.ToLong().ToString());

@@ -7,8 +7,6 @@ using GalsaNia.Core.WebServices;
 using GalsaNia.Quatatia.Helper;
 using GalsaNia.Quatatia.Services;
 using GalsaNia.Quatatia.Modules.Mongo;
-using GalsaNia.Quatatia.Services.UserParkService.VO;
-using GalsaNia.Quatatia.Modules.Exceptions;
 using GalsaNia.Quatatia.Modules.Guild;
 using GalsaNia.Quatatia.Modules.Guild.Backend;
 using GalsaNia.Quatatia.Modules.Guild.Messages;

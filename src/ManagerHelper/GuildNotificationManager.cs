@@ -8,10 +8,7 @@ using GalsaNia.Quatatia.Modules.Guild.Messages;
 using GalsaNia.Quatatia.Modules.Guild.Notification;
 using GalsaNia.Quatatia.Payment;
 using GalsaNia.Quatatia.Services;
-using GalsaNia.Quatatia.Core.Log;
 using GalsaNia.Core.WebServices;
-using GalsaNia.Quatatia.Analytics;
-using GalsaNia.Quatatia.Backend;
 using GalsaNia.Quatatia.Modules.Mongo;
 
 namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper

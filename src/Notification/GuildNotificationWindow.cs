@@ -6,7 +6,6 @@ using GalsaNia.Quatatia.Modules.Guild.Scripts;
 using GalsaNia.Quatatia.Modules.Windows;
 using GalsaNia.Quatatia.Payment;
 using GalsaNia.Quatatia.TextPro;
-using Messaging;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -214,10 +213,10 @@ namespace GalsaNia.Quatatia.Modules.Guild.Notification
         public void OnNotificationSelected(IGuildNotification not)
         {
             _selectedNotification = not;
-            // Pinning needs Moderator or higher, which relies on the role enum ordering ranks
+            // Pinning needs Officer or higher, which relies on the role enum ordering ranks
             // upward. Deleting is also allowed for the author, matched by "user_id" in Params.
-            PinMessage.interactable = _selectedNotification != null && !(_guildManager.UserMember.Role < GuildUserRole.Moderator);
-            DeleteMessage.interactable = _selectedNotification != null && (_guildManager.UserMember.Role >= GuildUserRole.Moderator
+            PinMessage.interactable = _selectedNotification != null && !(_guildManager.UserMember.Role < GuildMemberRole.Officer);
+            DeleteMessage.interactable = _selectedNotification != null && (_guildManager.UserMember.Role >= GuildMemberRole.Officer
                 || (Modules.Mongo.MongoId)_selectedNotification.Params.Value<string>("user_id") == (string)_guildManager.UserMember.UserId);
 
             if (_sortedNotifications != null)

@@ -5,7 +5,6 @@ using GalsaNia.Quatatia.Modules.Guild.Invites;
 using GalsaNia.Quatatia.Modules.Settings;
 using GalsaNia.Quatatia.Modules.Windows;
 using GalsaNia.Quatatia.Services;
-using Messaging;
 using System;
 using System.Linq;
 using UnityEngine;

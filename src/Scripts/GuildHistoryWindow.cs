@@ -9,8 +9,6 @@ using GalsaNia.Quatatia.Modules.Guild.Messages;
 using GalsaNia.Quatatia.Modules.Log;
 using GalsaNia.Quatatia.Modules.Log.Scripts;
 using GalsaNia.Quatatia.Modules.ToolTips;
-using GalsaNia.Quatatia.Modules.Windows.Scripts;
-using GalsaNia.Quatatia.Modules.Windows.Scripts.Components;
 using GalsaNia.Quatatia.Services;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,8 +4,6 @@ using GalsaNia.Quatatia.Modules.Guild.Invites;
 using GalsaNia.Quatatia.Modules.Guild.ManagerHelper;
 using GalsaNia.Quatatia.Modules.Guild.Messages.Invites;
 using GalsaNia.Quatatia.Modules.ToolTips;
-using GalsaNia.Quatatia.Modules.Windows.Scripts;
-using GalsaNia.Quatatia.Modules.Windows.Scripts.Components;
 using GalsaNia.Quatatia.Services;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using Assets.Quatatia.Park.Messages;
-using GalsaNia.Core.Services;
 using GalsaNia.Quatatia.Modules.Guild.ManagerHelper;
 using GalsaNia.Quatatia.Modules.Windows.Messages;
 using GalsaNia.Quatatia.Park;

@@ -68,7 +68,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Donations.Scripts
 					PriceBase.SetActive(false);
 					// Only officers and above can collect; the receiving window checks the role
 					// again before redeeming.
-					CollectDonation.interactable = GuildManager.UserMember.Role >= GuildRole.Officer;
+					CollectDonation.interactable = GuildManager.UserMember.Role >= GuildMemberRole.Officer;
 					ProgressBar.gameObject.SetActive(false);
 					Donate.gameObject.SetActive(false);
 				}

@@ -82,7 +82,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Donations.Scripts
 		/// </summary>
 		public void RedeemDonation(IGuildDonation donation)
 		{
-			if(_guildManager.UserMember.Role >= GuildRole.Officer)
+			if(_guildManager.UserMember.Role >= GuildMemberRole.Officer)
 			{
 				_guildManager.GetDonationManager().RedeemDonation(donation);
 			}

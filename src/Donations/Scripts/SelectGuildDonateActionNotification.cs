@@ -71,7 +71,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Donations.Scripts
 				var service = ServiceLocator.Instance.GetService<IGuildManager>();
 				// Checked when the player confirms, since the role may have changed while the
 				// popup was open.
-				if(service.UserMember.Role >= GuildRole.Officer)
+				if(service.UserMember.Role >= GuildMemberRole.Officer)
 				{
 					service.GetDonationManager().StartDonation(template);
 				}

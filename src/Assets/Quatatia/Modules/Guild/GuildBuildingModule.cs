@@ -4,10 +4,8 @@ using GalsaNia.Core.Game.Entities;
 using GalsaNia.Core.Messages;
 using GalsaNia.Core.Service;
 using GalsaNia.Quatatia.Input.ContextMenu;
-using GalsaNia.Quatatia.Input.Scripts;
 using GalsaNia.Quatatia.Park;
 using GalsaNia.Quatatia.Park.Buildings;
-using GalsaNia.Quatatia.Park.EntityModules;
 using GalsaNia.Quatatia.Modules.Guild;
 using GalsaNia.Quatatia.Modules.Guild.Scripts;
 

@@ -1,0 +1,9 @@
+namespace GalsaNia.Quatatia.Modules.Log
+{
+    /// <summary>
+    /// Data that a log entry refers to.
+    /// </summary>
+    public interface IEntryData
+    {
+    }
+}

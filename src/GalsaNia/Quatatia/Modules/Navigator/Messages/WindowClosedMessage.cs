@@ -1,0 +1,15 @@
+using System;
+using GalsaNia.Core.Messages;
+
+namespace GalsaNia.Quatatia.Modules.Navigator.Messages
+{
+    public class WindowClosedMessage : MessageBase
+    {
+        public WindowClosedMessage(object sender, Type windowType) : base(sender)
+        {
+            WindowType = windowType;
+        }
+
+        public Type WindowType { get; private set; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace GalsaNia.Quatatia.Modules.Notifications
+{
+    public delegate void NotificationDelegate(INotification notification);
+}

@@ -1,0 +1,7 @@
+namespace GalsaNia.Quatatia.Modules.Settings
+{
+    public interface ISettingsManager
+    {
+        GameSettings Settings { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace GalsaNia.Quatatia.Park
+{
+    public interface IInstanceManager
+    {
+        ParkInstance Current { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace GalsaNia.Quatatia.Payment
+{
+    public enum Currency
+    {
+        Default,
+        Premium
+    }
+}

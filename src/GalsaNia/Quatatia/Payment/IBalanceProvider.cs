@@ -1,0 +1,10 @@
+
+namespace GalsaNia.Quatatia.Payment
+{
+    public interface IBalanceProvider
+    {
+        uint GetBalance(Currency currency);
+
+        void UpdateBalance(BalanceChange change);
+    }
+}

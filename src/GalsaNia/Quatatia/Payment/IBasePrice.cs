@@ -1,0 +1,9 @@
+namespace GalsaNia.Quatatia.Payment
+{
+    public interface IBasePrice
+    {
+        uint Amount { get; }
+
+        Currency Currency { get; }
+    }
+}

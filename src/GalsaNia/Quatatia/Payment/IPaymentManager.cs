@@ -1,0 +1,14 @@
+using GalsaNia.Quatatia.Payment.Requests;
+
+namespace GalsaNia.Quatatia.Payment
+{
+    public interface IPaymentManager
+    {
+        IPrice GetBuyOption(string key);
+
+        /// <summary>
+        /// False, and nothing is sent, when the balance does not cover the price.
+        /// </summary>
+        bool ExecuteRequest(IPaymentRequest request);
+    }
+}

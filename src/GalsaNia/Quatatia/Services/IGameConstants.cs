@@ -1,0 +1,7 @@
+namespace GalsaNia.Quatatia.Services
+{
+    public interface IGameConstants
+    {
+        float GetNumber(string key);
+    }
+}
