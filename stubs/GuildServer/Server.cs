@@ -94,7 +94,18 @@ namespace GuildServer
                     }
                     catch (ServerError e)
                     {
-                        replies.Add(new JObject { { "error", new JObject { { "code", e.Code }, { "message", e.Message }, { "data", e.Data } } } });
+                        var error = new JObject { { "code", e.Code }, { "message", e.Message } };
+                        if (e.Data != null)
+                        {
+                            error["data"] = e.Data;
+                        }
+
+                        replies.Add(new JObject { { "error", error } });
+                    }
+                    catch (Exception e)
+                    {
+                        Exception cause = e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+                        replies.Add(new JObject { { "error", new JObject { { "code", "server_error" }, { "message", cause.Message } } } });
                     }
                 }
             }

@@ -1,7 +1,6 @@
 // Stand-in for Unity's player (the host's part): runs the game's start and its frames, and plays
 // it the way a user would, through the objects on the screen.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -84,7 +83,11 @@ namespace Player
                 case "menu":
                     if (rest.Length > 0)
                     {
-                        MenuButtons()[int.Parse(rest)].ClickDelegate(new ContextMenuButton());
+                        Game.ContextMenu.Click(int.Parse(rest));
+                    }
+                    else
+                    {
+                        Game.ContextMenu.Show(Game.GuildBuilding);
                     }
 
                     break;
@@ -103,7 +106,7 @@ namespace Player
             }
 
             RunUntilIdle();
-            if (words[0] == "menu")
+            if (words[0] == "menu" && rest.Length == 0)
             {
                 return Menu();
             }
@@ -117,7 +120,7 @@ namespace Player
         }
 
         /// <summary>
-        /// The shown popup if there is one, else the top window.
+        /// The shown popup if there is one, else the top window, else the HUD.
         /// </summary>
         public Component Top
         {
@@ -130,12 +133,7 @@ namespace Player
                 }
 
                 IList<BaseWindow> windows = Game.WindowManager.Windows;
-                if (windows.Count == 0)
-                {
-                    throw new InvalidOperationException("no window is open");
-                }
-
-                return windows[windows.Count - 1];
+                return windows.Count > 0 ? windows[windows.Count - 1] : Game.Hud;
             }
         }
 
@@ -163,6 +161,12 @@ namespace Player
                 Print(window.gameObject, 1, screen);
             }
 
+            if (Print(Game.Hud.gameObject, 1, new StringBuilder()))
+            {
+                screen.AppendLine("== hud");
+                Print(Game.Hud.gameObject, 1, screen);
+            }
+
             Component popup = Game.PopupManager.Current;
             if (popup != null)
             {
@@ -182,10 +186,10 @@ namespace Player
         public string Menu()
         {
             var menu = new StringBuilder("== menu\n");
-            IList<ContextMenuButtonConfig> buttons = MenuButtons();
+            IList<ContextMenuButton> buttons = Game.ContextMenu.Buttons;
             for (int i = 0; i < buttons.Count; i++)
             {
-                menu.AppendLine(string.Format("  {0}: <{1}>", i, buttons[i].Icon));
+                menu.AppendLine(string.Format("  {0}: <{1}>", i, buttons[i].Config.Icon));
             }
 
             return menu.ToString();
@@ -201,11 +205,6 @@ namespace Player
             }
 
             return tasks.ToString();
-        }
-
-        private IList<ContextMenuButtonConfig> MenuButtons()
-        {
-            return Game.GuildBuilding.Modules.OfType<IContextMenuButtonProvider>().SelectMany(p => p.GetButtonConfig()).OrderBy(b => b.Priority).ToList();
         }
 
         private void Click(string rest)

@@ -8,8 +8,8 @@ using GalsaNia.Quatatia.User;
 namespace GalsaNia.Quatatia.Modules.Log
 {
     /// <summary>
-    /// A log fetched from the server page by page. The text of an entry is the text under
-    /// LocaPrefix + category + "_" + sub type, filled with the entry's data.
+    /// A log fetched from the server page by page. An entry's type is its category + "_" + sub
+    /// type, and its text the text under LocaPrefix + that type, filled with the entry's data.
     /// </summary>
     public abstract class BaseLog : InitializableService
     {
@@ -49,12 +49,13 @@ namespace GalsaNia.Quatatia.Modules.Log
             foreach (VOLogEntry logEntry in response.Logs)
             {
                 Dictionary<string, string> data = PreprocessLogEntryData(logEntry.Category, logEntry.Type, logEntry.Data ?? new Dictionary<string, string>());
+                string type = logEntry.Category + "_" + logEntry.Type;
                 _log.Add(new Entry
                 {
-                    Type = logEntry.Type,
+                    Type = type,
                     Time = logEntry.Time,
                     Username = logEntry.Username,
-                    Message = Loca.Get(LocaPrefix + logEntry.Category + "_" + logEntry.Type, data.SelectMany(d => new[] { d.Key, d.Value }).ToArray())
+                    Message = Loca.Get(LocaPrefix + type, data.SelectMany(d => new[] { d.Key, d.Value }).ToArray())
                 });
             }
         }
