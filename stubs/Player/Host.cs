@@ -157,7 +157,7 @@ namespace Player
             var screen = new StringBuilder();
             foreach (BaseWindow window in Game.WindowManager.Windows)
             {
-                screen.AppendLine("== window " + window.GetType().Name);
+                screen.AppendLine("== window " + window.GetType().Name + Actions(window));
                 Print(window.gameObject, 1, screen);
             }
 
@@ -170,7 +170,7 @@ namespace Player
             Component popup = Game.PopupManager.Current;
             if (popup != null)
             {
-                screen.AppendLine("== popup " + popup.GetType().Name);
+                screen.AppendLine("== popup " + popup.GetType().Name + Actions(popup));
                 Print(popup.gameObject, 1, screen);
             }
 
@@ -306,6 +306,17 @@ namespace Player
             return items[index];
         }
 
+        /// <summary>
+        /// The public methods a user can click, as a list after the title.
+        /// </summary>
+        private static string Actions(Component component)
+        {
+            IEnumerable<string> names = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+                .Where(m => !m.IsSpecialName && m.DeclaringType.IsSubclassOf(typeof(ViewModelBehavior)) && !(m.DeclaringType.IsGenericType && m.Name != "Close"))
+                .Select(m => m.Name).Distinct();
+            return " (" + string.Join(", ", names) + ")";
+        }
+
         private static Type FindType(string name)
         {
             Type type = typeof(GameStart).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(BaseWindow).IsAssignableFrom(t));
@@ -335,7 +346,8 @@ namespace Player
             var children = new StringBuilder();
             foreach (Transform child in gameObject.transform)
             {
-                if (child.gameObject.activeSelf)
+                // A dropdown's caption is already shown with it.
+                if (child.gameObject.activeSelf && gameObject.GetComponent<Dropdown>() == null)
                 {
                     Print(child.gameObject, depth + 1, children);
                 }
@@ -364,6 +376,8 @@ namespace Player
                     return (toggle.isOn ? "[x]" : "[ ]") + disabled;
                 case Dropdown dropdown:
                     return "[dropdown \"" + dropdown.captionText.text + "\"]" + disabled;
+                case Button _:
+                    return "[button]" + disabled;
                 case Selectable _:
                     return disabled.Length == 0 ? null : disabled.Trim();
                 case Image image:
