@@ -60,6 +60,10 @@ namespace GalsaNia.Quatatia.Modules.Guild
             Members.text = guild.Members.Count() + "/" + guild.MaxMembers;
             DescriptionField.text = guild.Description;
             LanguageDropdown.value = LanguageDropdown.options.FindIndex(o => o.text == guild.LanguageCode);
+            // The server saves the description and language only for officers and above.
+            bool mayEdit = _guildManager.UserMember.Role >= GuildMemberRole.Officer;
+            DescriptionField.interactable = mayEdit;
+            LanguageDropdown.interactable = mayEdit;
 
             RefreshInvitesButton();
         }

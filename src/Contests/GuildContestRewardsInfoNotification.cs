@@ -90,9 +90,9 @@ namespace GalsaNia.Quatatia.Modules.Guild.Contests
 
         private void UpdateRewardInfo(GuildContestRewardInfoViewModel comp, GuildContestRewardInfo data, int index)
         {
-            // Both bounds are exclusive, with rank 1 as the only exception: rank 5 highlights tier
-            // 4-10 while rank 4 or 10 does not, and rank 1 highlights a tier whose MaxRank is 1.
-            comp.SetData(data, data.MinRank < _currentRank && data.MaxRank > _currentRank || _currentRank == 1 && _currentRank == data.MaxRank);
+            // Both bounds are inclusive: ranks 4, 5 and 10 highlight tier 4-10, and rank 1 highlights
+            // a tier whose MaxRank is 1.
+            comp.SetData(data, data.MinRank <= _currentRank && data.MaxRank >= _currentRank || _currentRank == 1 && _currentRank == data.MaxRank);
         }
 
         private void ResetRewardInfo(GuildContestRewardInfoViewModel comp, int index)

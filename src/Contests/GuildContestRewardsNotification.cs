@@ -40,8 +40,8 @@ namespace GalsaNia.Quatatia.Modules.Guild.Contests
       var template = _serviceLocator.GetService<IGuildManager>().GetContestManager().GetTemplates().First(e => e.Id == _reward.TemplateId);
       foreach (var rewardInfo in template.RewardInfos)
       {
-        // Both bounds are exclusive: rank 5 matches tier 4-10, but rank 4 or 10 does not.
-        if (_reward.Rank > rewardInfo.MinRank && _reward.Rank < rewardInfo.MaxRank)
+        // Both bounds are inclusive: ranks 4, 5 and 10 match tier 4-10.
+        if (_reward.Rank >= rewardInfo.MinRank && _reward.Rank <= rewardInfo.MaxRank)
           xp = rewardInfo.GuildXp;
       }
 

@@ -219,7 +219,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
 
         public void GetAllInvitesForGuild(bool forceRefresh = false)
         {
-            if(_lastUpdate == null || _guildInvitesOutdated || forceRefresh)
+            if(_lastUpdate == null || _guildInvitesOutdated || forceRefresh || _guildInvites.Count <= 0)
             _guildService.GetInvitesForGuild(_guildInvites.Count <= 0);
             else
                 _bus.Publish(new AllGuildInvitesReceivedMessage(this));

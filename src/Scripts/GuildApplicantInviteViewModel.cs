@@ -2,7 +2,6 @@ using GalsaNia.Core.Service;
 using GalsaNia.Quatatia.Helper;
 using GalsaNia.Quatatia.Modules.Guild.Invites;
 using GalsaNia.Quatatia.Modules.Guild.ManagerHelper;
-using UnityEngine;
 using UnityEngine.UI;
 
 namespace GalsaNia.Quatatia.Modules.Guild.Scripts
@@ -18,8 +17,9 @@ namespace GalsaNia.Quatatia.Modules.Guild.Scripts
         public Text Level;
         public Text Members;
         public Text Message;
-        public GameObject ApplicationState;
-        public GameObject InvitationState;
+        public Button WithdrawButton;
+        public Button AcceptButton;
+        public Button DeclineButton;
 
         private VOApplicantGuildInvite _invite;
         private IGuildInviteManager _inviteManager;
@@ -55,8 +55,9 @@ namespace GalsaNia.Quatatia.Modules.Guild.Scripts
             Level.text = _invite.Guild.CurrentLevel.ToString();
             Members.text = _invite.Guild.CurrentMembers + "/" + _invite.Guild.MaxMembers;
             Message.text = _invite.Data.Message;
-            ApplicationState.SetActive(!_invite.Data.CreatedByGuild);
-            InvitationState.SetActive(_invite.Data.CreatedByGuild);
+            WithdrawButton.gameObject.SetActive(!_invite.Data.CreatedByGuild);
+            AcceptButton.gameObject.SetActive(_invite.Data.CreatedByGuild);
+            DeclineButton.gameObject.SetActive(_invite.Data.CreatedByGuild);
             gameObject.SetActive(true);
         }
 

@@ -2,7 +2,6 @@ using GalsaNia.Core.Service;
 using GalsaNia.Quatatia.Helper;
 using GalsaNia.Quatatia.Modules.Guild.Invites;
 using GalsaNia.Quatatia.Modules.Guild.ManagerHelper;
-using UnityEngine;
 using UnityEngine.UI;
 
 namespace GalsaNia.Quatatia.Modules.Guild.Scripts
@@ -18,8 +17,9 @@ namespace GalsaNia.Quatatia.Modules.Guild.Scripts
         public Text Username;
         public Text Level;
         public Text Message;
-        public GameObject ApplicationState;
-        public GameObject InvitationState;
+        public Button AcceptButton;
+        public Button DeclineButton;
+        public Button RemoveButton;
 
         private VOGuildInvite _invite;
         private IGuildInviteManager _inviteManager;
@@ -54,8 +54,9 @@ namespace GalsaNia.Quatatia.Modules.Guild.Scripts
             Username.text = _invite.Applicant.Username;
             Level.text = _invite.Applicant.Level.ToString();
             Message.text = _invite.Data.Message;
-            ApplicationState.SetActive(!_invite.Data.CreatedByGuild);
-            InvitationState.SetActive(_invite.Data.CreatedByGuild);
+            AcceptButton.gameObject.SetActive(!_invite.Data.CreatedByGuild);
+            DeclineButton.gameObject.SetActive(!_invite.Data.CreatedByGuild);
+            RemoveButton.gameObject.SetActive(_invite.Data.CreatedByGuild);
             gameObject.SetActive(true);
         }
 

@@ -22,6 +22,17 @@ namespace UnityEngine
 		/// </summary>
 		private const int MaxDepth = 6;
 
+		private static readonly Dictionary<Type, Action<Component>> _layouts = new Dictionary<Type, Action<Component>>();
+
+		/// <summary>
+		/// What the blank stand-in of a T lacks of the real prefab (an object hidden in it, a child
+		/// lying under another): layout runs on every T built from now on.
+		/// </summary>
+		public static void SetLayout<T>(Action<T> layout) where T : Component
+		{
+			_layouts[typeof(T)] = component => layout((T)component);
+		}
+
 		public static T Build<T>(Transform parent = null) where T : Component
 		{
 			return (T)Build(typeof(T), parent);
@@ -29,7 +40,13 @@ namespace UnityEngine
 
 		public static Component Build(Type componentType, Transform parent = null)
 		{
-			return Build(componentType, componentType.Name, parent, 0);
+			Component component = Build(componentType, componentType.Name, parent, 0);
+			Action<Component> layout;
+			if (_layouts.TryGetValue(componentType, out layout))
+			{
+				layout(component);
+			}
+			return component;
 		}
 
 		private static Component Build(Type componentType, string name, Transform parent, int depth)

@@ -74,7 +74,8 @@ namespace GuildServer
         }
 
         // The payment command: contest_id and products (warehouse entry id: amount). Each card of the
-        // contest's product is one point for the member and the guild.
+        // contest's product is one point for the member and the guild; the cards given leave their
+        // entries, and their number leaves the buy count of the product's first entry.
         private JObject Command_donateToContest(string userId, JObject data)
         {
             JObject member = RequireMember(userId);
@@ -95,11 +96,12 @@ namespace GuildServer
             }
 
             int total = 0;
+            JToken first = warehouse.First(w => (string)w["product_id"] == (string)contest["product_id"]);
             for (int i = 0; i < products.Count; i++)
             {
                 int amount = (int)products[i].Value;
                 cards[i]["count"] = (int)cards[i]["count"] - amount;
-                cards[i]["buy_count"] = Math.Max((int)(cards[i]["buy_count"] ?? 0) - amount, 0);
+                first["buy_count"] = Math.Max((int)(first["buy_count"] ?? 0) - amount, 0);
                 total += amount;
             }
 
@@ -154,7 +156,7 @@ namespace GuildServer
 
         // Hands out the rewards of every contest that has ended since: each guild gets the xp of the
         // reward tier of its rank, each of its members a reward of the tier's part of the contest's
-        // reward amount.
+        // reward amount. A tier holds the ranks from its min_rank to its max_rank.
         private void SettleEndedContests()
         {
             foreach (JObject contest in Items("contests").Where(c => Ended(c) && !(bool)(c["settled"] ?? false)).ToList())

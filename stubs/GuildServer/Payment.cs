@@ -40,12 +40,12 @@ namespace GuildServer
         }
 
         // Premium paid at the price, default_amount granted at default_to_premium_factor default per
-        // premium.
+        // premium. The client sends one with every donation of default currency, also for no premium.
         private JObject Command_exchange(string userId, JObject data)
         {
             long premium = (long)data["price_amount"];
             long amount = (long)data["default_amount"];
-            if (CurrencyName(data["price_currency"]) != "premium" || premium <= 0)
+            if (CurrencyName(data["price_currency"]) != "premium" || premium < 0)
             {
                 return Failure("wrong_currency");
             }

@@ -133,8 +133,16 @@ namespace Player
                 }
 
                 IList<BaseWindow> windows = Game.WindowManager.Windows;
-                return windows.Count > 0 ? windows[windows.Count - 1] : Game.Hud;
+                return windows.Count > 0 ? windows[windows.Count - 1] : Huds.FirstOrDefault(h => Print(h.gameObject, 1, new StringBuilder())) ?? Game.Hud;
             }
+        }
+
+        /// <summary>
+        /// The HUDs of the scene: a guild member's park and an applicant's park.
+        /// </summary>
+        private Component[] Huds
+        {
+            get { return new Component[] { Game.Hud, Game.ApplicantHud }; }
         }
 
         /// <summary>
@@ -161,10 +169,10 @@ namespace Player
                 Print(window.gameObject, 1, screen);
             }
 
-            if (Print(Game.Hud.gameObject, 1, new StringBuilder()))
+            foreach (Component hud in Huds.Where(h => Print(h.gameObject, 1, new StringBuilder())))
             {
                 screen.AppendLine("== hud");
-                Print(Game.Hud.gameObject, 1, screen);
+                Print(hud.gameObject, 1, screen);
             }
 
             Component popup = Game.PopupManager.Current;
@@ -353,7 +361,10 @@ namespace Player
                 }
             }
 
-            if (own.Length == 0 && children.Length == 0)
+            // An empty object without components stands for art of the prefab (a lock, a marker):
+            // it shows by its name while active.
+            bool art = gameObject.transform.childCount == 0 && gameObject.GetComponents<Component>().All(c => c is Transform);
+            if (own.Length == 0 && children.Length == 0 && !art)
             {
                 return false;
             }
@@ -365,7 +376,7 @@ namespace Player
 
         private static string Describe(Component component)
         {
-            string disabled = component is Selectable selectable && !selectable.interactable ? " (disabled)" : string.Empty;
+            string disabled = component is Selectable selectable && (!selectable.interactable || !selectable.enabled) ? " (disabled)" : string.Empty;
             switch (component)
             {
                 case Text text:

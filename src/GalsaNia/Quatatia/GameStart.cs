@@ -12,6 +12,7 @@ using GalsaNia.Quatatia.Modules.Events;
 using GalsaNia.Quatatia.Modules.Guild;
 using GalsaNia.Quatatia.Modules.Guild.Contests;
 using GalsaNia.Quatatia.Modules.Guild.Donations;
+using GalsaNia.Quatatia.Modules.Guild.Notification;
 using GalsaNia.Quatatia.Modules.Guild.Scripts;
 using GalsaNia.Quatatia.Modules.Items.Products;
 using GalsaNia.Quatatia.Modules.Mongo;
@@ -56,6 +57,11 @@ namespace GalsaNia.Quatatia
         public LoadingScreen LoadingScreen { get; private set; }
 
         public GuildMemberParkUi Hud { get; private set; }
+
+        /// <summary>
+        /// The HUD in the park of a user visited from the guild's invites.
+        /// </summary>
+        public GuildApplicantParkUi ApplicantHud { get; private set; }
 
         public GameEntity GuildBuilding { get; private set; }
 
@@ -196,11 +202,20 @@ namespace GalsaNia.Quatatia
             }
 
             Hud.Activate();
+            ApplicantHud = Prefabs.Build<GuildApplicantParkUi>(transform);
+            ApplicantHud.Activate();
 
             GuildBuilding = new GameEntity();
             GuildBuilding.AddModule(new GuildBuildingModule(new BuildingDataProvider(new VOBuilding()), _services.GetService<IMessageBus>()));
             ContextMenu = Prefabs.Build<BuildingContextMenu>(transform);
             ContextMenu.Hide();
+
+            // The board's sticker picker holds the sticker list and is hidden until it is opened.
+            Prefabs.SetLayout<GuildNotificationWindow>(board =>
+            {
+                board.StickerList.transform.SetParent(board.StickerSelectionBase.transform, false);
+                board.StickerSelectionBase.SetActive(false);
+            });
         }
     }
 }

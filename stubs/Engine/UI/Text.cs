@@ -3,6 +3,15 @@ namespace UnityEngine.UI
 {
 	public class Text : MonoBehaviour
 	{
-		public virtual string text { get; set; } = string.Empty;
+		private string _text = string.Empty;
+
+		/// <summary>
+		/// As in Unity, null is kept as an empty text.
+		/// </summary>
+		public virtual string text
+		{
+			get { return _text; }
+			set { _text = value ?? string.Empty; }
+		}
 	}
 }

@@ -28,8 +28,6 @@ namespace GalsaNia.Core.WebServices
             _serializer = JsonSerializer.Create(new JsonSerializerSettings { Converters = converters.ToList() });
         }
 
-        public JsonSerializer Serializer { get { return _serializer; } }
-
         public bool HasQueuedMessages { get { return _queue.Count > 0; } }
 
         public WebMessage CreateMessage()
@@ -89,7 +87,7 @@ namespace GalsaNia.Core.WebServices
         /// <summary>
         /// Posts the calls for this user and reads the server's array of replies.
         /// </summary>
-        public JArray Post(string path, JArray calls)
+        private JArray Post(string path, JArray calls)
         {
             JObject body = new JObject { { "user", _userId }, { "calls", calls } };
             using (var request = new HttpRequestMessage(HttpMethod.Post, _url.TrimEnd('/') + path))

@@ -7,7 +7,8 @@ namespace GalsaNia.Quatatia.Payment
         IPrice GetBuyOption(string key);
 
         /// <summary>
-        /// False, and nothing is sent, when the balance does not cover the price.
+        /// False, and nothing is sent, when the balance does not cover the price; the user is told
+        /// so.
         /// </summary>
         bool ExecuteRequest(IPaymentRequest request);
     }

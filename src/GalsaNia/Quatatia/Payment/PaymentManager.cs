@@ -1,7 +1,10 @@
 using System.Collections.Generic;
+using GalsaNia.Core.Messages;
 using GalsaNia.Core.WebServices;
+using GalsaNia.Quatatia.Modules.Notifications.Messages;
 using GalsaNia.Quatatia.Modules.Templates;
 using GalsaNia.Quatatia.Payment.Requests;
+using GalsaNia.Quatatia.Services;
 using GalsaNia.Quatatia.WebServices.DataTransfer;
 using Newtonsoft.Json.Linq;
 
@@ -9,12 +12,14 @@ namespace GalsaNia.Quatatia.Payment
 {
     /// <summary>
     /// Charges for requests and has the server execute them. The price is taken from the balance
-    /// at once; the request learns from ActionDone or ActionFailed what the server made of it.
+    /// at once; the request learns from ActionDone or ActionFailed what the server made of it. A
+    /// balance too short for the price is told to the user.
     /// </summary>
     public class PaymentManager : IPaymentManager, ITemplateRequester
     {
         private readonly PaymentService _service;
         private readonly IBalanceProvider _balanceProvider;
+        private readonly IMessageBus _bus;
 
         /// <summary>
         /// The requests sent and not yet answered; the server replies in the order of the calls.
@@ -23,10 +28,11 @@ namespace GalsaNia.Quatatia.Payment
 
         private Dictionary<string, VOPrice> _buyOptions = new Dictionary<string, VOPrice>();
 
-        public PaymentManager(PaymentService service, IBalanceProvider balanceProvider)
+        public PaymentManager(PaymentService service, IBalanceProvider balanceProvider, IMessageBus messageBus)
         {
             _service = service;
             _balanceProvider = balanceProvider;
+            _bus = messageBus;
             _service.executeBatch.OnComplete += ExecuteBatchOnComplete;
             _service.executeBatch.OnError += ExecuteBatchOnError;
         }
@@ -44,6 +50,8 @@ namespace GalsaNia.Quatatia.Payment
             IBasePrice price = request.Price;
             if (_balanceProvider.GetBalance(price.Currency) < price.Amount)
             {
+                string currency = Loca.Get("currency_" + price.Currency.ToString().ToLower());
+                _bus.Publish(new ShowTextMessage(this, Loca.Get("popup_not_enough_currency_text", "currency", currency), Loca.Get("popup_not_enough_currency_title", "currency", currency), "icon_attention"));
                 return false;
             }
 

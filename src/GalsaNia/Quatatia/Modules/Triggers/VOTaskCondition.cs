@@ -37,7 +37,8 @@ namespace GalsaNia.Quatatia.Modules.Triggers
         }
 
         /// <summary>
-        /// Keeps a subscription for as long as the condition is followed.
+        /// Takes a subscription the condition follows. The bus keeps it: a task is followed for as
+        /// long as the game runs.
         /// </summary>
         protected void Subscribe(IDisposable subscription)
         {

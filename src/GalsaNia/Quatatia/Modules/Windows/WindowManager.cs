@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Assets.Quatatia.Park.Messages;
 using GalsaNia.Quatatia.Modules.Navigator.Messages;
 using UnityEngine;
 
@@ -6,6 +7,7 @@ namespace GalsaNia.Quatatia.Modules.Windows
 {
     /// <summary>
     /// Shows the window a Navigate names, built from its prefab, above the windows already open.
+    /// Switching to another park closes them all.
     /// </summary>
     public class WindowManager : ViewModelBehavior
     {
@@ -24,6 +26,7 @@ namespace GalsaNia.Quatatia.Modules.Windows
             base.Init();
             AddSubscribtionForCleanup(_bus.Subscribe<Navigate>(OnNavigate));
             AddSubscribtionForCleanup(_bus.Subscribe<WindowClosedMessage>(OnWindowClosed));
+            AddSubscribtionForCleanup(_bus.Subscribe<ParkSwitchedMessage>(OnParkSwitched));
         }
 
         private void OnNavigate(Navigate msg)
@@ -32,6 +35,14 @@ namespace GalsaNia.Quatatia.Modules.Windows
             window.WindowAction = msg.WindowAction;
             _windows.Add(window);
             window.Activate();
+        }
+
+        private void OnParkSwitched(ParkSwitchedMessage msg)
+        {
+            foreach (BaseWindow window in _windows.ToArray())
+            {
+                window.OnCloseClicked();
+            }
         }
 
         private void OnWindowClosed(WindowClosedMessage msg)
