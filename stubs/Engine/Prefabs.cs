@@ -85,6 +85,11 @@ namespace UnityEngine
 						if (value != null)
 						{
 							field.SetValue(component, value);
+							// A field named ...Prefab holds a template to copy, not a part of the scene.
+							if (field.Name.EndsWith("Prefab") && value is Component template)
+							{
+								template.gameObject.SetActive(false);
+							}
 						}
 					}
 				}

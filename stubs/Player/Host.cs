@@ -320,7 +320,8 @@ namespace Player
         private static string Actions(Component component)
         {
             IEnumerable<string> names = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                .Where(m => !m.IsSpecialName && m.DeclaringType.IsSubclassOf(typeof(ViewModelBehavior)) && !(m.DeclaringType.IsGenericType && m.Name != "Close"))
+                .Where(m => !m.IsSpecialName && m.DeclaringType.IsSubclassOf(typeof(ViewModelBehavior)) && !(m.DeclaringType.IsGenericType && m.Name != "Close")
+                    && m.GetBaseDefinition().DeclaringType != typeof(ViewModelBehavior))
                 .Select(m => m.Name).Distinct();
             return " (" + string.Join(", ", names) + ")";
         }
