@@ -1,4 +1,3 @@
-using System.Linq;
 using GalsaNia.Core.Service;
 using GalsaNia.Quatatia.Helper;
 using GalsaNia.Quatatia.Modules.Guild;

@@ -19,9 +19,6 @@ namespace GalsaNia.Quatatia.User
         [JsonProperty("username_validated")]
         public bool UsernameValidated { get; set; }
 
-        [JsonProperty("support_id")]
-        public string SupportId { get; set; }
-
         [JsonProperty("balances")]
         public Dictionary<Currency, uint> Balances { get; set; }
 
