@@ -370,7 +370,10 @@ namespace Player
                 return false;
             }
 
-            screen.Append(new string(' ', depth * 2)).Append(gameObject.name).Append(own).AppendLine();
+            // A list item or part of a window shows what can be clicked on it.
+            ViewModelBehavior part = depth > 1 ? gameObject.GetComponent<ViewModelBehavior>() : null;
+            string actions = part == null ? string.Empty : Actions(part);
+            screen.Append(new string(' ', depth * 2)).Append(gameObject.name).Append(actions == " ()" ? string.Empty : actions).Append(own).AppendLine();
             screen.Append(children);
             return true;
         }

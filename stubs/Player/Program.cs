@@ -1,6 +1,7 @@
 // Stand-in for Unity's player (the host's part): starts the game as one user and plays it from
 // typed commands, printing the screen after each.
 using System;
+using System.Reflection;
 
 namespace Player
 {
@@ -28,9 +29,9 @@ namespace Player
                 {
                     Console.WriteLine(host.Execute(line));
                 }
-                catch (Exception e) when (e is ArgumentException || e is InvalidOperationException)
+                catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is FormatException || e is TargetInvocationException)
                 {
-                    Console.WriteLine("! " + e.Message);
+                    Console.WriteLine("! " + (e.InnerException ?? e).Message);
                 }
             }
 
