@@ -50,6 +50,8 @@ namespace GalsaNia.Quatatia.Modules.Guild
             base.Init();
 
             WaitingForServerInfo.SetActive(false);
+            AddSubscribtionForCleanup(_bus.Subscribe<GuildCreatedMessage>(OnGuildCreated));
+            AddSubscribtionForCleanup(_bus.Subscribe<GuildCreationFailedMessage>(OnGuildCreationFailed));
             // The price shown comes from the buy option "create_guild_price_premium".
             PriceDisplay.Price = _serviceLocator.GetService<IPaymentManager>().GetBuyOption("create_guild_price_premium");
         }
@@ -66,10 +68,6 @@ namespace GalsaNia.Quatatia.Modules.Guild
         #region Public methods
         public void CreateGuild()
         {
-            // The result handlers are subscribed on click, not in Init.
-            AddSubscribtionForCleanup(_bus.Subscribe<GuildCreatedMessage>(OnGuildCreated));
-            AddSubscribtionForCleanup(_bus.Subscribe<GuildCreationFailedMessage>(OnGuildCreationFailed));
-
             // The caption text is the selected option's label, which is the language code.
             _guildManager.CreateGuild(LanguageDropdown.captionText.text, GuildName.text, Currency.Premium, OnPaymentResult);
         }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GalsaNia.Core.Service;
+using GalsaNia.Quatatia.Modules.Items.Products;
 using GalsaNia.Quatatia.Modules.Mongo;
 using GalsaNia.Quatatia.Modules.Notifications.Messages;
 using GalsaNia.Quatatia.Payment;
@@ -84,6 +85,8 @@ namespace GalsaNia.Quatatia.Modules.Guild.Contests
                 _messageBus.Publish<ShowPopupMessage>(new ShowTextMessage(this,
                     Loca.Get("guild_contest_donation_failed_text_" + result.data.Value<string>("reason")),
                     Loca.Get("guild_contest_donation_failed_title"), "icon_attention"));
+                // The cards left the warehouse at once; it is fetched again to give them back.
+                ServiceLocator.Instance.GetService<ProductService>().GetWarehouse();
                 ServiceLocator.Instance.GetService<IGuildManager>().GetContestManager().RefreshCurrentContest(true);
             }
         }

@@ -25,6 +25,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
         private IGuildManager _guildManager;
         private List<VOGuildContestTemplate> _templates;
         private List<IGuildContest> _currentContests;
+        private readonly List<VOGuildScore> _globalRanking = new List<VOGuildScore>();
         private bool _currentContestsOutdated;
         private EpochTime _lastUpdate;
 
@@ -57,7 +58,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
             _guildService.participateInContest.OnComplete += participateInContest_onComplete;
             _guildService.participateInContest.OnError += OnServiceError;
 
-            _guildService.getGlobalRankingForContest.OnComplete += getRanking_onComplete;
+            _guildService.getGlobalRankingForContest.OnComplete += getGlobalRanking_onComplete;
             _guildService.getGlobalRankingForContest.OnError += OnServiceError;
 
             _guildService.getRankingPageForUsersGuild.OnComplete += getRanking_onComplete;
@@ -80,7 +81,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
             _guildService.participateInContest.OnComplete -= participateInContest_onComplete;
             _guildService.participateInContest.OnError -= OnServiceError;
 
-            _guildService.getGlobalRankingForContest.OnComplete -= getRanking_onComplete;
+            _guildService.getGlobalRankingForContest.OnComplete -= getGlobalRanking_onComplete;
             _guildService.getGlobalRankingForContest.OnError -= OnServiceError;
 
             _guildService.getRankingPageForUsersGuild.OnComplete -= getRanking_onComplete;
@@ -143,8 +144,16 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
             _guildService.GetPendingContestRewards();
         }
 
+        /// <summary>
+        /// A request from rank 1 starts the ranking again; the blocks that follow are added to it.
+        /// </summary>
         public void GetGlobalRankingForContest(string contestId, int startRank, int numOfEntriesToFetch)
         {
+            if (startRank == 1)
+            {
+                _globalRanking.Clear();
+            }
+
             _guildService.GetGlobalRankingForContest(contestId, startRank, numOfEntriesToFetch);
         }
 
@@ -192,7 +201,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
         }
 
         /// <summary>
-        /// Serves both the global ranking and the page around the user's guild.
+        /// The page around the user's guild.
         /// </summary>
         private void getRanking_onComplete(GuildScoreResponse obj)
         {
@@ -201,12 +210,26 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
         }
 
         /// <summary>
+        /// The global ranking carries every rank fetched since rank 1, so that its list pages back
+        /// through them.
+        /// </summary>
+        private void getGlobalRanking_onComplete(GuildScoreResponse obj)
+        {
+            _globalRanking.AddRange(obj.Rankings);
+            LastRewardsUpdate = EpochTime.NOW();
+            _bus.Publish(new GuildContestRankingReceivedMessage(this, obj.ContestId, _globalRanking.ToList()));
+        }
+
+        /// <summary>
         /// One popup per reward not yet redeemed; the popup manager shows them one after another.
+        /// The server hands each reward out once, so its action brings the local balance in step
+        /// here.
         /// </summary>
         private void getPendingContestRewards_onComplete(List<VOGuildContestReward> obj)
         {
             foreach (var reward in obj.Where(r => !r.Redeemed))
             {
+                reward.RewardAction.Execute();
                 _bus.Publish(new ShowPopupMessage(this, typeof(GuildContestRewardsNotification), new NotificationButton[0], new GuildContestRewardsNotificationData { Reward = reward }));
             }
         }

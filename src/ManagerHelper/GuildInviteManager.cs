@@ -79,6 +79,8 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
 
         public void Initialize()
         {
+            _guildInvites.Clear();
+
             _guildService.getGuildSuggestions.OnComplete += getGuildSuggestions_onComplete;
             _guildService.getGuildSuggestions.OnError += OnServiceError;
 

@@ -215,6 +215,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
         }
 
         void deleteNotification_onComplete(string obj) {
+            FetchGuildNotifications(true, true);
             FetchGuildNotifications(false, true);
         }
 

@@ -27,6 +27,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Scripts {
         }
 
         protected override void Init() {
+            base.Init();
             // Built only on the first Init and reused on later openings.
             if (_invitesListContentProvider == null) {
                 _invitesListContentProvider = new SwipeListContentProvider<GuildInviteViewModel, VOGuildInvite>(InvitesList) {

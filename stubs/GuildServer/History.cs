@@ -45,8 +45,7 @@ namespace GuildServer
                         { "donation_id", l["donation_id"] },
                         { "donation_template_id", l["donation_template_id"] }
                     }))
-                },
-                { "page", 0 }
+                }
             };
         }
 

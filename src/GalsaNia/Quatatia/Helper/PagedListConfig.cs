@@ -9,9 +9,11 @@ namespace GalsaNia.Quatatia.Helper
     public class PagedListConfig : MonoBehaviour
     {
         /// <summary>
-        /// Items on one page.
+        /// Items on the first page, and on each page after it: the sizes in which the owners fetch
+        /// their items.
         /// </summary>
-        public int PageSize = 15;
+        public int FirstPageSize = 15;
+        public int PageSize = 14;
 
         internal IPageable Content { get; set; }
 

@@ -37,11 +37,13 @@ namespace GalsaNia.Quatatia.Modules.Triggers.Conditions
         }
 
         /// <summary>
-        /// Only a GuildCreatedMessage triggers a recalculation from this class.
+        /// Recalculates when a guild is created, and when the guild is fetched, as after joining one
+        /// by an invitation or an accepted application.
         /// </summary>
         protected override void Init()
         {
             Subscribe(_bus.Subscribe<GuildCreatedMessage>(OnGuildCreated));
+            ServiceLocator.Instance.GetService<GuildService>().getGuild.OnComplete += guild => RefreshProgress();
         }
 
         public override Sprite GetIcon()
