@@ -85,9 +85,10 @@ namespace Guild.Tests
                 session.Do("click NotificationList[0].OnSelected");
                 session.Do("click PinNotification");
                 Assert.Equal(2, Posts(session, true).Length);
-                session.Do("click NotificationList[6].OnSelected");
+                string pinned = Rows(session)[0].MessageText.text;
+                session.Do("click NotificationList[0].OnSelected");
                 session.Do("click DeleteNotification");
-                Assert.DoesNotContain(Posts(session), n => (string)n["_id"] == "n_7");
+                Assert.DoesNotContain(Rows(session), r => r.MessageText.text == pinned);
             }
         }
 

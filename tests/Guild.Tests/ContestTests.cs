@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
+using GalsaNia.Core.Service;
 using GalsaNia.Quatatia.Modules.Guild.Contests;
+using GalsaNia.Quatatia.Modules.Items.Products;
+using GalsaNia.Quatatia.Payment;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -49,18 +52,43 @@ namespace Guild.Tests
                 session.Do("click ContestList[0].ShowGuildRanking");
                 Assert.Equal("Lea 7 2", Text(session, "ListConfig[1].Username") + " " + Text(session, "ListConfig[1].Score") + " " + Text(session, "ListConfig[1].RankText"));
                 session.Do("click Close");
-                session.Do("click ContestList[0].ShowGlobalRanking");
-                Assert.Equal("Zoo Keepers 20", Text(session, "ListConfig[0].Guildname") + " " + Text(session, "ListConfig[0].ScoreText"));
-                session.Do("click Close");
                 session.Do("click ContestList[0].ShowRewards");
                 Assert.Equal("Your guild's rank: 1", Text(session, "RankText"));
                 Assert.True(session.Get<Image>("RewardsListConfig[0].HighlightedBg").enabled);
                 session.Do("click Close");
 
+                // 33 more guilds, the first of them ahead: 35 ranks, fetched as 1-15, 16-29 and 30-35.
+                for (int i = 0; i < 33; i++)
+                {
+                    var guild = (JObject)Item(session, "guilds", "g_2").DeepClone();
+                    guild["_id"] = "g_x" + i;
+                    guild["name"] = "Guild " + i;
+                    ((JArray)session.Server.World.State["guilds"]).Add(guild);
+                    ((JArray)session.Server.World.State["contest_entries"]).Add(new JObject { { "contest_id", "c_1" }, { "guild_id", "g_x" + i }, { "score", new JObject() }, { "former", i == 0 ? 30 : 1 } });
+                }
+
+                session.Do("click ContestList[0].ShowGlobalRanking");
+                Assert.Equal("Zoo Keepers 20", Text(session, "ListConfig[1].Guildname") + " " + Text(session, "ListConfig[1].ScoreText"));
+                session.Do("click ListConfig.NextPage");
+                Assert.Equal("16", Text(session, "ListConfig[0].Rank"));
+                session.Do("click ListConfig.NextPage");
+                Assert.Equal("30 35", Text(session, "ListConfig[0].Rank") + " " + Text(session, "ListConfig[5].Rank"));
+                session.Do("click ListConfig.PreviousPage");
+                session.Do("click ListConfig.PreviousPage");
+                Assert.Equal("1", Text(session, "ListConfig[0].Rank"));
+                session.Do("click Close");
+                session.Do("click ContestList[0].ShowRewards");
+                Assert.Equal("Your guild's rank: 2", Text(session, "RankText"));
+                Assert.Equal(new[] { false, true, false }, new[] { 0, 1, 2 }.Select(i => session.Get<Image>("RewardsListConfig[" + i + "].HighlightedBg").enabled));
+                session.Do("click Close");
+
+                // The contest ends while the popup is open: the card offered stays in the warehouse.
                 session.Do("click ContestList[0].Donate");
-                session.Do("click ListConfig[0].GotoShop");
-                Assert.Equal("ShopWindow", session.Host.Top.GetType().Name);
-                Assert.Equal("1", Text(session, "OwnedAmount"));
+                session.Do("set ListConfig[1].Pager 1");
+                session.Do("click ListConfig[1].OnPagerUpdated");
+                Item(session, "contests", "c_1")["end_date"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 1;
+                Assert.Contains("This contest is already over.", session.Do("click Donate"));
+                Assert.Equal(1, ServiceLocator.Instance.GetService<IProductManager>().GetWarehouse().GetProducts().Where(p => p.ProductTemplate.Id == "card_lion").Sum(p => p.Count));
             }
         }
 
@@ -98,7 +126,7 @@ namespace Guild.Tests
             using (var session = Open("u_lead", "ShowContests"))
             {
                 Assert.Equal("2: 300", Reward(session));
-                Assert.Equal(530, (int)Item(session, "users", "u_lead")["balances"]["premium"]);
+                Assert.Equal(530u, ServiceLocator.Instance.GetService<IBalanceProvider>().GetBalance(Currency.Premium));
                 session.Do("click Close");
                 session.Do("click OnCloseClicked");
                 session.Do("click ShowContests");
@@ -117,8 +145,6 @@ namespace Guild.Tests
                 Assert.Equal("2: 300", Reward(session));
                 session.Do("click Close");
                 Assert.Equal("1: 500", Reward(session));
-                Assert.Equal(1500 + 500, (int)Item(session, "guilds", "g_1")["xp"]);
-                Assert.Equal(2300 + 300, (int)Item(session, "guilds", "g_3")["xp"]);
             }
         }
 

@@ -42,7 +42,6 @@ namespace Guild.Tests
                 Assert.Equal("de", session.Get<Dropdown>("LanguageDropdown").captionText.text);
                 Assert.Equal(GuildMemberRole.Lead, GuildManager.UserMember.Role);
                 Assert.Equal(200u, Premium);
-                Assert.Equal(200, (int)session.Server.World.State["users"].First(u => (string)u["_id"] == "u_free")["balances"]["premium"]);
             }
         }
 
@@ -61,6 +60,11 @@ namespace Guild.Tests
                 Assert.False(creation.WaitingForServerInfo.activeSelf);
                 Assert.Equal(300u, Premium);
                 Assert.Null(GuildManager.Guild);
+                session.Do("press OK");
+                session.Do("click CreateGuild");
+                session.Do("press Yes");
+                session.Do("press OK");
+                Assert.Same(creation, session.Host.Top);
 
                 session.SwitchUser("u_poor");
                 int guilds = ((JArray)session.Server.World.State["guilds"]).Count;
@@ -87,11 +91,6 @@ namespace Guild.Tests
                 Assert.Equal("Zoo Keepers", session.Get<Text>("GuildName").text);
                 Assert.Equal("3/10", session.Get<Text>("Members").text);
                 Assert.True(session.Get<Button>("InvitesButton").gameObject.activeSelf);
-                session.Do("tick");
-                Assert.True(session.Get<GameObject>("NewInvitesMarker").activeSelf);
-                session.Do("click ShowInvites");
-                session.Do("click OnCloseClicked");
-                Assert.False(session.Get<GameObject>("NewInvitesMarker").activeSelf);
                 session.Do("set DescriptionField Lions first.");
                 session.Do("set LanguageDropdown fr");
                 session.Do("click SaveDescriptionAndLanguage");

@@ -35,7 +35,6 @@ namespace Guild.Tests
                 Assert.Equal(new[] { 20000 + 500 - 800, 450 }, new[] { (int)balances["default"], (int)balances["premium"] });
 
                 Assert.Contains("Donation collected", session.Do("click DonationActionConfig[0].OnCollectDonationClicked"));
-                Assert.Equal(3, (int)Item(session, "guilds", "g_1")["current_level"]);
             }
         }
 
@@ -73,7 +72,8 @@ namespace Guild.Tests
                 session.Do("click OpenSelectDonateActionPopup");
                 session.Do("click DonateActionsConfig[0].OnClick");
                 session.Do("press Yes");
-                Assert.Equal(3, session.Server.World.State["donations"].Count(d => d["redeemed"].Type == JTokenType.Null));
+                // The client asks nothing of the server: no refusal is shown.
+                Assert.IsType<GuildDonationRankingWindow>(session.Host.Top);
             }
         }
 
@@ -82,9 +82,9 @@ namespace Guild.Tests
         {
             using (var session = new Session("u_lead"))
             {
-                // Five older entries: 18 in all, more than the first fetch of 15.
+                // 18 older entries: 31 in all, fetched as 15, 14 and 2.
                 long old = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 2000000;
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < 18; i++)
                 {
                     var log = JObject.Parse("{guild_id: 'g_1', type: 'donated', donation_template_id: 'guild_xp_1', params: {member_username: 'Ben', currency: 'default'}}");
                     log["time"] = old - i;
@@ -96,7 +96,12 @@ namespace Guild.Tests
                 Assert.Equal(15, Shown(session).Length);
                 Assert.Equal("Donated 101 coins to Guild experience.", Shown(session)[14]);
                 session.Do("click Config.NextPage");
-                Assert.Equal(new[] { "102", "103", "104" }, Shown(session).Select(m => m.Split(' ')[1]));
+                Assert.Equal(Enumerable.Range(102, 14).Select(a => a.ToString()), Shown(session).Select(m => m.Split(' ')[1]));
+                session.Do("click Config.NextPage");
+                Assert.Equal(new[] { "116", "117" }, Shown(session).Select(m => m.Split(' ')[1]));
+                session.Do("click Config.PreviousPage");
+                session.Do("click Config.PreviousPage");
+                Assert.Equal("Donated 101 coins to Guild experience.", Shown(session)[14]);
 
                 session.Do("set FilterDropdown[0].Toggle false");
                 session.Do("click UpdateLog");

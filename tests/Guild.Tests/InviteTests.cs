@@ -74,6 +74,7 @@ namespace Guild.Tests
                 Assert.Equal("Zoo Keepers", session.Get<Text>("InviteList[0].GuildName").text);
                 Assert.Contains("Invitation accepted", session.Do("click InviteList[0].OnAcceptClicked"));
                 Assert.Equal("g_1", (string)GuildManager.Guild.Id);
+                Assert.Contains("0: Join a guild <icon_guild_application> progress 1", session.Do("tasks"));
             }
         }
 

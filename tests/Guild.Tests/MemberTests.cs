@@ -80,26 +80,40 @@ namespace Guild.Tests
         }
 
         [Fact]
-        public void RemovedMemberIsToldOnATickAndTheLastMemberLeaves()
+        public void RemovedOfficersInvitesCloseAndTheLastMemberFoundsAnew()
         {
-            using (var session = new Session("u_member"))
+            using (var session = new Session("u_colead"))
             {
-                session.Server.World.Call("u_lead", "guild", "deleteMember", new JArray("m_member"));
+                session.Do("open GuildOverviewWindow");
+                session.Do("click ShowInvites");
+                session.Server.World.Call("u_lead", "guild", "deleteMember", new JArray("m_colead"));
                 Assert.Contains("Guild left", session.Do("tick"));
-                Assert.Null(GuildManager.Guild);
+                Assert.Empty(session.Host.Game.WindowManager.Windows);
 
                 session.SwitchUser("u_lead");
+                session.Do("tick");
                 OpenMembers(session);
                 EditMember(session, 1);
                 session.Do("click OnDeleteMember");
                 session.Do("press Yes");
                 Assert.Single(GuildManager.Guild.Members);
+                // An empty slot shows the guild's invites.
+                session.Do("click MemberListConfig[1].OnSlotClicked");
+                session.Do("click OnCloseClicked");
 
                 session.Do("click MemberListConfig[0].OnSlotClicked");
                 Assert.True(session.Get<Button>("LeaveButton").gameObject.activeSelf);
                 session.Do("click OnLeaveClicked");
                 Assert.Contains("Guild left", session.Do("press Yes"));
                 Assert.DoesNotContain(session.Server.World.State["guilds"], g => (string)g["_id"] == "g_1");
+
+                session.Do("press OK");
+                session.Do("open GuildCreationWindow");
+                session.Do("set GuildName Mia Club");
+                session.Do("click CreateGuild");
+                session.Do("press Yes");
+                session.Do("click ShowInvites");
+                Assert.Empty(GuildManager.GetInviteManager().GuildInvites);
             }
         }
 
