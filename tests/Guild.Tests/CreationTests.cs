@@ -1,9 +1,7 @@
-using System.Linq;
 using GalsaNia.Core.Service;
 using GalsaNia.Quatatia.Modules.Guild;
 using GalsaNia.Quatatia.Payment;
 using Newtonsoft.Json.Linq;
-using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
