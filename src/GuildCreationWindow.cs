@@ -31,13 +31,7 @@ namespace GalsaNia.Quatatia.Modules.Guild
         {
             base.OnAwake();
 
-            List<Dropdown.OptionData> options = new List<Dropdown.OptionData>();
-
-            foreach (string languageCode in Alvario.Languages.AlvarioLanguageHelper.PortalLanguageCodes)
-            {
-                options.Add(new Dropdown.OptionData(languageCode, IconUtils.GetFlagForLanguage(languageCode)));
-            }
-
+            List<Dropdown.OptionData> options = IconUtils.GetLanguageOptions();
             LanguageDropdown.options = options;
             // Preselects the device language. FindIndex gives -1 when that code isn't in the list.
             LanguageDropdown.value = options.FindIndex(o => o.text == Alvario.Languages.AlvarioLanguageHelper.GetSystemLanguageCode());

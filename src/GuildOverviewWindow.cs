@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using GalsaNia.Quatatia.Helper;
 using GalsaNia.Quatatia.Modules.Guild.Messages.Invites;
@@ -31,14 +30,7 @@ namespace GalsaNia.Quatatia.Modules.Guild
         {
             base.OnAwake();
 
-            List<Dropdown.OptionData> options = new List<Dropdown.OptionData>();
-
-            foreach (string languageCode in Alvario.Languages.AlvarioLanguageHelper.PortalLanguageCodes)
-            {
-                options.Add(new Dropdown.OptionData(languageCode, IconUtils.GetFlagForLanguage(languageCode)));
-            }
-
-            LanguageDropdown.options = options;
+            LanguageDropdown.options = IconUtils.GetLanguageOptions();
         }
 
         protected override void registerServices()

@@ -45,13 +45,7 @@ namespace GalsaNia.Quatatia.Modules.Guild
         {
             base.OnAwake();
 
-            List<Dropdown.OptionData> options = new List<Dropdown.OptionData>();
-
-            foreach (string languageCode in Alvario.Languages.AlvarioLanguageHelper.PortalLanguageCodes)
-            {
-                options.Add(new Dropdown.OptionData(languageCode, IconUtils.GetFlagForLanguage(languageCode)));
-            }
-
+            List<Dropdown.OptionData> options = IconUtils.GetLanguageOptions();
             LanguageDropdown.options = options;
             LanguageDropdown.value = options.FindIndex(o => o.text == Alvario.Languages.AlvarioLanguageHelper.GetSystemLanguageCode());
         }

@@ -36,17 +36,7 @@ namespace GuildServer
                 return false;
             }
 
-            JObject user = User(userId);
-            List("notifications").Add(new JObject
-            {
-                { "_id", NewId("n") },
-                { "guild_id", guild["_id"] },
-                { "type", type },
-                { "created", Now() },
-                { "pinned", false },
-                { "params", new JObject { { "message", text }, { "avatar", user["avatar_id"] }, { "user_id", userId }, { "user_name", user["username"] } } }
-            });
-            Touch(guild, "last_notifications_update");
+            Notify(guild, type, userId, new JObject { { "message", text }, { "avatar", User(userId)["avatar_id"] }, { "user_id", userId } });
             return true;
         }
 

@@ -156,7 +156,8 @@ namespace GuildServer
             }
         }
 
-        // Writes a system notification onto the guild's board, naming the member concerned.
+        // Writes a notification onto the guild's board, naming the member concerned (for a post, its
+        // writer).
         private void Notify(JObject guild, int type, string userId, JObject extra = null)
         {
             var parameters = new JObject { { "user_name", UserName(userId) } };

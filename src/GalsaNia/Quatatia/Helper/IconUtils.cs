@@ -1,4 +1,8 @@
+using System.Collections.Generic;
+using System.Linq;
+using Alvario.Languages;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace GalsaNia.Quatatia.Helper
 {
@@ -18,6 +22,14 @@ namespace GalsaNia.Quatatia.Helper
         public static Sprite GetFlagForLanguage(string languageCode)
         {
             return Sprite.Create("flag_" + languageCode);
+        }
+
+        /// <summary>
+        /// One dropdown option for each portal language, labelled with its code and flag.
+        /// </summary>
+        public static List<Dropdown.OptionData> GetLanguageOptions()
+        {
+            return AlvarioLanguageHelper.PortalLanguageCodes.Select(code => new Dropdown.OptionData(code, GetFlagForLanguage(code))).ToList();
         }
     }
 }
