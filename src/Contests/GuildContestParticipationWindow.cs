@@ -47,6 +47,8 @@ namespace GalsaNia.Quatatia.Modules.Guild.Contests
       _hasPermission = _guildManager.UserMember.Role >= GuildMemberRole.Lead;
       // Reset on every Init so an earlier result is never shown while waiting.
       _participationContests = new List<IGuildContest>();
+      _currentReceived = false;
+      _participationsReceived = false;
       WaitingForServer.SetActive(true);
       // Subscriptions come before the refresh calls so that a reply published during those calls
       // is still received.

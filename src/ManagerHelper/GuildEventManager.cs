@@ -38,7 +38,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
         public void OnGuildNewsReceived(GetGuildNewsResponse news)
         {
             // Fetches only when the timestamp is strictly newer, and records it first, so repeated
-            // news with the same value sends no second request.
+            // news with the same value sends no second request unless the first one failed.
             if (_lastUpdate < news.last_donations_update)
             {
                 _lastUpdate = news.last_donations_update;
@@ -77,6 +77,8 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
 
         private void GetCurrentGuildEventOnOnError(GalsaNia.Core.WebServices.WebError obj)
         {
+            // The next news fetches the event again.
+            _lastUpdate = new EpochTime(0);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Notification
 {
     /// <summary>
     /// Guild message board. The WaitingForServer spinner is shown for every request and is hidden
-    /// only when a fetch result that contains the newest posts arrives.
+    /// when a fetch result that contains the newest posts arrives, or when a fetch or a post fails.
     /// </summary>
     public class GuildNotificationWindow : GuildBaseWindow
     {
@@ -125,6 +125,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Notification
 
         private void OnNotificationFetchFailed(FetchGuildNotificationsFailedMessage msg)
         {
+            WaitingForServer.SetActive(false);
             _bus.Publish(new Modules.Notifications.Messages.ShowTextMessage(this,
                             Services.Loca.Get("popup_fetch_guild_notification_failed_text"),
                             Services.Loca.Get("popup_fetch_guild_notification_failed_title"),
@@ -133,6 +134,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Notification
 
         private void OnSendUserNotificationFailed(GuildSendUserNotificationFailedMessage msg)
         {
+            WaitingForServer.SetActive(false);
             _bus.Publish(new Modules.Notifications.Messages.ShowTextMessage(this,
                             Services.Loca.Get("popup_send_guild_notification_failed_text"),
                             Services.Loca.Get("popup_send_guild_notification_failed_title"),

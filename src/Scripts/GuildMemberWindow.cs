@@ -164,7 +164,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Scripts {
 
         private void OnDonationRankingChanged(DonationRankingChangedMessage msg) {
             WaitForServerRanking.SetActive(false);
-            DefaultDonationContainer.SetActive(true);
+            DefaultDonationContainer.SetActive(!DetailView.gameObject.activeSelf);
             UpdateDonationRankings();
         }
 

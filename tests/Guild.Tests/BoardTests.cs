@@ -58,6 +58,26 @@ namespace Guild.Tests
         }
 
         [Fact]
+        public void RemovedMemberSeesTheBoardFailWithoutASpinnerLeft()
+        {
+            using (var session = new Session("u_member"))
+            {
+                // Removed before the next tick, both fetches and the post fail.
+                session.Do("open GuildOverviewWindow");
+                session.Server.World.Call("u_lead", "guild", "deleteMember", new JArray("m_member"));
+                Assert.Contains("not loaded", session.Do("click ShowMessageBoard"));
+                session.Do("press OK");
+                session.Do("press OK");
+                Assert.False(Board(session).WaitingForServer.activeSelf);
+
+                session.Do("set UserMessageField Bye");
+                Assert.Contains("not sent", session.Do("click SendNotificationClicked"));
+                session.Do("press OK");
+                Assert.False(Board(session).WaitingForServer.activeSelf);
+            }
+        }
+
+        [Fact]
         public void MemberDeletesOnlyOwnPostsAndOfficerPinsUpToTheLimit()
         {
             using (var session = new Session("u_member"))

@@ -60,7 +60,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Donations.Scripts
 			// first. Non-reusable templates with an active donation therefore sort last, and
 			// MinLevel ascends inside each group. guildLevel is read once here, but active
 			// donations are read whenever the query is enumerated.
-			_templates = data.DonationTemplates.OrderBy(e=>(!e.Reusable && guildManager.GetDonationManager().GetActiveDonations().Any(f=>e.Id == f.TemplateId))).ThenByDescending(e=>e.MinLevel >= guildLevel).ThenBy(e=>e.MinLevel);
+			_templates = data.DonationTemplates.OrderBy(e=>(!e.Reusable && guildManager.GetDonationManager().GetActiveDonations().Any(f=>e.Id == f.TemplateId))).ThenByDescending(e=>e.MinLevel <= guildLevel).ThenBy(e=>e.MinLevel);
 		}
 
 		public void SelectDonateAction(IGuildDonationTemplate template)
