@@ -1,8 +1,7 @@
-using GalsaNia.Quatatia.Modules.Guild.Contests;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Galsania.Quatatia.Modules.Guild.Contests
+namespace GalsaNia.Quatatia.Modules.Guild.Contests
 {
 	/// <summary>
 	/// Row showing one member's name, score and rank in the contest ranking list.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Galsania.Quatatia.Modules.Guild.Contests;
 using GalsaNia.Quatatia.Helper;
 using GalsaNia.Quatatia.Modules.Guild.Backend;
 using GalsaNia.Quatatia.Modules.Guild.ManagerHelper;
