@@ -122,10 +122,10 @@ namespace GalsaNia.Quatatia.Modules.Guild
 
         public void OnSimTick(ParkBackendSimulationMessage message)
         {
-            var readonlyResponse = message.Simulation.GetGuildNewsResponse;
+            var news = message.Simulation.GetGuildNewsResponse;
             // Missing guild news means the user is in no guild. If a guild is still held locally,
             // the user has left or been removed.
-            if (readonlyResponse == null)
+            if (news == null)
             {
                 if (_currentGuild != null) OnUserLeftGuild();
             }
@@ -141,12 +141,12 @@ namespace GalsaNia.Quatatia.Modules.Guild
                 else if (_currentGuild != null)
                 {
                     // News is forwarded to the sub-managers only while a guild is known.
-                    _inviteManager.OnGuildNewsReceived(readonlyResponse);
-                    _guildDonationManager.OnGuildNewsReceived(readonlyResponse);
-                    _guildContestManager.OnGuildNewsReceived(readonlyResponse);
-                    _guildNotificationManager.OnGuildNewsReceived(readonlyResponse);
-                    _guildMemberManager.OnGuildNewsReceived(readonlyResponse);
-                    _guildEventManager.OnGuildNewsReceived(readonlyResponse);
+                    _inviteManager.OnGuildNewsReceived(news);
+                    _guildDonationManager.OnGuildNewsReceived(news);
+                    _guildContestManager.OnGuildNewsReceived(news);
+                    _guildNotificationManager.OnGuildNewsReceived(news);
+                    _guildMemberManager.OnGuildNewsReceived(news);
+                    _guildEventManager.OnGuildNewsReceived(news);
                 }
             }
         }

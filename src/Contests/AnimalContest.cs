@@ -24,8 +24,8 @@ namespace GalsaNia.Quatatia.Modules.Guild.Contests
             {
                 productManager.GetWarehouse().RemoveProductById(key, products[key], false);
 
-                var value = productManager.GetWarehouse().GetProduct(ProductId, null, false);
-                value.BuyCount = Math.Max(value.BuyCount-products[key], 0);
+                var contestProduct = productManager.GetWarehouse().GetProduct(ProductId, null, false);
+                contestProduct.BuyCount = Math.Max(contestProduct.BuyCount-products[key], 0);
             }
         }
     }

@@ -98,9 +98,9 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
             _bus.Publish(new DonationRankingChangedMessage(this, entries));
         }
 
-        private void GetGuildDonationRankingForDonationOnComplete(DonationRankingForDonationResponse entries)
+        private void GetGuildDonationRankingForDonationOnComplete(DonationRankingForDonationResponse response)
         {
-            _bus.Publish(new DonationRankingForDonationChangedMessage(this, entries.Entries, entries.DonationId));
+            _bus.Publish(new DonationRankingForDonationChangedMessage(this, response.Entries, response.DonationId));
         }
 
         public void OnGuildNewsReceived(GetGuildNewsResponse news)

@@ -340,8 +340,8 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
             }
             foreach (VOApplicantGuildInvite invite in obj)
             {
-                var remoteInvite = _applicantInvites.FirstOrDefault(i => i.Data.Id == invite.Data.Id);
-                if (remoteInvite == null)
+                var knownInvite = _applicantInvites.FirstOrDefault(i => i.Data.Id == invite.Data.Id);
+                if (knownInvite == null)
                     _applicantInvites.Add(invite);
             }
             List<string> ids = new List<string>();
@@ -366,8 +366,8 @@ namespace GalsaNia.Quatatia.Modules.Guild.ManagerHelper
             }
             foreach (VOGuildInvite invite in obj)
             {
-                var remoteInvite = _guildInvites.FirstOrDefault(i => i.Data.Id == invite.Data.Id);
-                if (remoteInvite == null)
+                var knownInvite = _guildInvites.FirstOrDefault(i => i.Data.Id == invite.Data.Id);
+                if (knownInvite == null)
                     _guildInvites.Add(invite);
             }
             List<string> ids = new List<string>();

@@ -175,9 +175,9 @@ namespace GalsaNia.Quatatia.Modules.Guild.Scripts {
                 // Premium donations count 25 times, e.g. 4 premium ranks as 100; entries are
                 // merged per MemberId and keep the first entry's Currency.
                 int amount = entry.Amount * (entry.GetCurrency() == Currency.Premium ? 25 : 1);
-                var richEntry = entries.FirstOrDefault(e => e.MemberId == entry.MemberId);
-                if (richEntry != null) {
-                    richEntry.Amount += amount;
+                var existingEntry = entries.FirstOrDefault(e => e.MemberId == entry.MemberId);
+                if (existingEntry != null) {
+                    existingEntry.Amount += amount;
                 } else {
                     entries.Add(new GuildDonationRankingEntry {
                         MemberId = entry.MemberId,

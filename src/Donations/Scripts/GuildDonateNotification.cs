@@ -163,8 +163,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Donations.Scripts
 			if (_donationTemplate.Currency == Currency.Default)
 			{
 				Close();
-				ExchangeDiamondsRequest converter = new ExchangeDiamondsRequest(new VOPrice((uint)PremiumAmountPager.CurrentAmount, Currency.Premium));
-				PaymentManager.ExecuteRequest(converter);
+				PaymentManager.ExecuteRequest(new ExchangeDiamondsRequest(new VOPrice((uint)PremiumAmountPager.CurrentAmount, Currency.Premium)));
 				premiumToDefault = true;
             }
             int amount;
@@ -194,15 +193,15 @@ namespace GalsaNia.Quatatia.Modules.Guild.Donations.Scripts
 					(int) Mathf.Min(BalanceProvider.GetBalance(Currency.Premium), currencyNeeded);
 				
 				//recalc 
-				float prePremiumToPremium = (PremiumAmountPager.CurrentAmount*GameConstants.GetNumber("default_to_premium_factor"));
+				float premiumAsDefault = (PremiumAmountPager.CurrentAmount*GameConstants.GetNumber("default_to_premium_factor"));
 				// The default maximum is what premium leaves open. Premium 20 converts to 200, so
 				// default may go up to 600, capped by its balance.
-				diff = _donationTemplate.Price - _donation.Donated - prePremiumToPremium;
+				diff = _donationTemplate.Price - _donation.Donated - premiumAsDefault;
 				DefaultAmountPager.MaxAmount = (int)Mathf.Clamp(diff, 0f,BalanceProvider.GetBalance(Currency.Default));
 
 				// Premium counts at its converted value, 20 * 10 + 500 = 700, so the bar shows
 				// (200 + 700) / 1000 = 0.9.
-				float totalAmount = prePremiumToPremium + DefaultAmountPager.CurrentAmount;
+				float totalAmount = premiumAsDefault + DefaultAmountPager.CurrentAmount;
 				// A zero price gives zero progress instead of dividing by zero. The fill is capped
 				// at 1 below.
 				float progressBarProgress = ProgressBar.MaxAmount == 0f ? 0f : (ProgressBar.CurrentAmount + totalAmount) / ProgressBar.MaxAmount;

@@ -44,21 +44,21 @@ namespace GalsaNia.Quatatia.Modules.Guild.Donations.Scripts
 				gameObject.SetActive(true);
 				Occupied.SetActive(true);
 				_donation = donation;
-				var e = GuildManager.GetDonationManager().GetDonationTemplate(_donation.TemplateId);
+				var template = GuildManager.GetDonationManager().GetDonationTemplate(_donation.TemplateId);
 				Icon.sprite = VOGuildDonationTemplate.GetIcon(_donation.TemplateId);
-				Title.text = Loca.Get(e.Id);
-				CurrencyIcon.sprite = IconUtils.GetIcon(Modules.Notifications.Icons.GetIconForCurrency(e.Currency));
-				Price.text = StringUtils.FormatNumber(e.Price);
+				Title.text = Loca.Get(template.Id);
+				CurrencyIcon.sprite = IconUtils.GetIcon(Modules.Notifications.Icons.GetIconForCurrency(template.Currency));
+				Price.text = StringUtils.FormatNumber(template.Price);
 				// Still running while the donated amount is below the template price and it has
 				// not been redeemed; otherwise it is shown as collectable.
-				if(_donation.Donated < e.Price && _donation.Redeemed == null)
+				if(_donation.Donated < template.Price && _donation.Redeemed == null)
 				{
 					CollectDonation.gameObject.SetActive(false);
 					ProgressBar.gameObject.SetActive(true);
 					PriceBase.SetActive(true);
 					Donate.gameObject.SetActive(true);
 					ProgressBar.MinAmount = 0;
-					ProgressBar.MaxAmount = e.Price;
+					ProgressBar.MaxAmount = template.Price;
 					ProgressBar.CurrentAmount = _donation.Donated;
 					ProgressBar.ShowCustomText = true;
 					ProgressBar.CustomText = Mathf.FloorToInt(ProgressBar.CurrentAmount).ToString();

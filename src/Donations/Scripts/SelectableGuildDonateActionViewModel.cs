@@ -50,11 +50,10 @@ namespace GalsaNia.Quatatia.Modules.Guild.Donations.Scripts
 			gameObject.SetActive(true);
 			Icon.sprite = VOGuildDonationTemplate.GetIcon(_template.Id);
 			var service = ServiceLocator.Instance.GetService<IGuildManager>();
-			var donationManager = service.GetDonationManager();
-			bool flag = service.Guild.CurrentLevel >= _template.MinLevel;
+			bool levelReached = service.Guild.CurrentLevel >= _template.MinLevel;
 			// Disabling the Button component stops clicks while the lock overlay is shown.
-			SelectButton.enabled = flag;
-			Lock.SetActive(!flag);
+			SelectButton.enabled = levelReached;
+			Lock.SetActive(!levelReached);
 			Title.text = Loca.Get(_template.Id);
 			Price.text = StringUtils.FormatNumber(_template.Price);
 			CurrencyIcon.sprite = IconUtils.GetIcon(Modules.Notifications.Icons.GetIconForCurrency(_template.Currency));
