@@ -48,8 +48,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Notification
 
         public string GetMessage()
         {
-            var type = Type;
-            switch (type)
+            switch (Type)
             {
                 case GuildNotificationType.UserMessage:
                 case GuildNotificationType.UserSticker:

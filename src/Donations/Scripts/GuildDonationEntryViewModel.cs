@@ -24,9 +24,8 @@ namespace GalsaNia.Quatatia.Modules.Guild.Donations.Scripts
 				Donation.text = string.Empty;
 				return;
 			}
-			var text = string.Empty;
-			Username.text = entry.Name + text;
-			Donation.text = StringUtils.FormatNumber((double)entry.Amount);
+			Username.text = entry.Name ?? string.Empty;
+			Donation.text = StringUtils.FormatNumber(entry.Amount);
 		}
 	}
 }

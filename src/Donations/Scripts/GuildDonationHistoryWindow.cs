@@ -140,8 +140,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Donations.Scripts
 			foreach(var num in FilterDropdown.Values)
 			{
 				// ElementAt throws if a dropdown index is outside the three categories.
-				var item = _filterCategories.ElementAt(num);
-				list.Add(item);
+				list.Add(_filterCategories.ElementAt(num));
 			}
 			_activeFilters = list;
 			// The list and pager stay hidden until the history-received message arrives.
