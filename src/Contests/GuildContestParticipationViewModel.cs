@@ -65,7 +65,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Contests
         RewardProduct.Product = _productManager.GetTemplate(_contest.RewardProductId);
         ContestName.text = Loca.Get("window_guild_contest_title", "product", product.Translation);
         // Remaining time is computed only when the row refreshes.
-        TimerText.text = DateUtils.timeSpanString(_contest.EndData.GetRemainingSeconds(), false);
+        TimerText.text = DateUtils.timeSpanString(_contest.EndDate.GetRemainingSeconds(), false);
 
         // Only members with permission see the button.
         ParticipateButton.SetActive(_hasPermission);

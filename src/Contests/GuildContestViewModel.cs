@@ -71,7 +71,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Contests
 				Description.text = Loca.Get(_contest.TemplateId + "_contest_description", "product", product.Translation);
 				Title.text = Loca.Get("window_guild_contest_title", "product", product.Translation);
 				// Remaining time is computed only on refresh.
-				TimerText.text = DateUtils.timeSpanString(_contest.EndData.GetRemainingSeconds(), false);
+				TimerText.text = DateUtils.timeSpanString(_contest.EndDate.GetRemainingSeconds(), false);
 				CharacterImage.sprite = IconUtils.GetIcon(_contest.Provider);
 			}
 		}

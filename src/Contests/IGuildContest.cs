@@ -13,7 +13,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Contests
 
         string TemplateId { get; }
 
-        EpochTime EndData { get; }
+        EpochTime EndDate { get; }
 
         string RewardProductId { get; }
 

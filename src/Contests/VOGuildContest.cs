@@ -22,7 +22,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Contests
 		[JsonProperty("_id")]
 		public MongoId Id { get; set; }
 		[JsonProperty("end_date")]
-		public EpochTime EndData { get; set; }
+		public EpochTime EndDate { get; set; }
 		[JsonProperty("reward_product_id")]
 		public string RewardProductId { get; set; }
 		[JsonProperty("template_id")]
