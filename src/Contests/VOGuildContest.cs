@@ -41,7 +41,7 @@ namespace GalsaNia.Quatatia.Modules.Guild.Contests
 		public abstract void Donate(Dictionary<MongoId, int> products);
 	}
 
-	internal class IGuildContestConverter : JsonCreationConverter<IGuildContest>
+	internal class GuildContestConverter : JsonCreationConverter<IGuildContest>
 	{
 		protected override IGuildContest Create(System.Type objectType, JObject jObject)
 		{

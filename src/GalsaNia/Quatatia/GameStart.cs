@@ -104,7 +104,7 @@ namespace GalsaNia.Quatatia
 
             ServiceLocator.Reset();
             _services = ServiceLocator.Instance;
-            _remoteServices = new RemoteServices(serverUrl, userId, new EpochTimeConverter(), new MongoIdConverter(), new IGuildContestConverter(), new ActionConverter());
+            _remoteServices = new RemoteServices(serverUrl, userId, new EpochTimeConverter(), new MongoIdConverter(), new GuildContestConverter(), new ActionConverter());
             _services.AddService(new MessageBus());
             _services.AddService(_remoteServices);
             _services.AddService(gameObject.AddComponent<CoroutineStarter>());
