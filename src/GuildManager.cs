@@ -229,7 +229,7 @@ namespace GalsaNia.Quatatia.Modules.Guild
         {
             IUserManager userManager = ServiceLocator.Instance.GetService<IUserManager>();
 
-            var VOguild = new VOGuild()
+            var guild = new VOGuild()
             {
                 MaxMembers = (int)Const.Get("guild_initial_max_members"),
                 Name = guildName,
@@ -238,21 +238,21 @@ namespace GalsaNia.Quatatia.Modules.Guild
                 Id = guildId
             };
 
-            var VOleader = new VOGuildMember
+            var leader = new VOGuildMember
             {
                 Id = leadMemberId,
-                GuildId = VOguild.Id,
+                GuildId = guild.Id,
                 UserId = userManager.User.Id,
                 Username = userManager.User.Username,
                 Role = GuildMemberRole.Lead
             };
 
-            VOguild.GuildMembers.Add(VOleader);
+            guild.GuildMembers.Add(leader);
 
-            _currentGuild = VOguild;
+            _currentGuild = guild;
             _guildMemberManager.SetGuild(_currentGuild);
 
-            _bus.Publish(new GuildCreatedMessage(this, VOguild));
+            _bus.Publish(new GuildCreatedMessage(this, guild));
         }
 
         public void OnUserLeftGuild()
